@@ -32,7 +32,7 @@ public class MainMenuController : MonoBehaviour {
 		}
 
 		// Both sides use Screen.width so the back button stays square whatever the aspect ratio.
-		backButton.pixelInset = new Rect (0, 0, Screen.width / 15f, Screen.width / 15);
+		backButton.pixelInset = new Rect (0, 0, Screen.width / 15f, Screen.width / 15f);
 		background.pixelInset = new Rect (0, 0, Screen.width, Screen.height);
 
 	}
