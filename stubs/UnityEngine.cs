@@ -19,7 +19,7 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { None, Escape }
-	public enum TouchPhase { Began, Moved, Ended }
+	public enum TouchPhase { Began, Ended }
 
 	public struct Touch
 	{
