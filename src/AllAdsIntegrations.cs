@@ -314,6 +314,10 @@ public class AllAdsIntegrations : MonoBehaviour
 		string adUnitId = "unexpected_platform";
 #endif
 	
+		if (interstitial != null)
+		{
+			interstitial.Destroy();
+		}
 		interstitial = new InterstitialAd (adUnitId);
 		// Called when an ad request has successfully loaded.
 		interstitial.OnAdLoaded += HandleInterstitialLoaded;

@@ -45,7 +45,7 @@ namespace GoogleMobileAds.Api
 	/// <summary>What the interstitial, the rewarded video and the banner share.</summary>
 	public class Ad
 	{
-		private bool loaded;
+		private bool loaded, destroyed;
 		protected string adUnitId;
 		public EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
 		public EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -55,12 +55,23 @@ namespace GoogleMobileAds.Api
 			Debug.Log ("AdMob: load " + adUnitId + request.Extras);
 			Host.nextFrame.Add (() =>
 			{
+				if (destroyed)
+				{
+					return;
+				}
 				loaded = true;
 				OnAdLoaded?.Invoke (this, EventArgs.Empty);
 			});
 		}
 
 		public bool IsLoaded () => loaded;
+
+		// A destroyed ad is gone: its load never finishes and it can't be shown.
+		public void Destroy ()
+		{
+			destroyed = true;
+			loaded = false;
+		}
 
 		public void Show ()
 		{

@@ -200,6 +200,11 @@ public class JobTests
 			typeof (AllAdsIntegrations).GetMethod (method).Invoke (ads, null);
 		}
 		Assert.Equal (new[] { "Unity Ads: show video", "Unity Ads: show " + placement, "AdMob: show YOUR_ANDROID_INTERSTITIAL_AD_UNIT_ID" }, Shows ());
+
+		// Asking again while no interstitial is loaded replaces the pending one.
+		ads.ShowAdsMainMenu ();
+		Host.Frame ();
+		Assert.Single (log.ToString ().Split (Environment.NewLine), line => line == "HandleInterstitialLoaded event received.");
 	}
 
 	[Fact]
