@@ -222,8 +222,7 @@ public class AllAdsIntegrations : MonoBehaviour
         if (Monetization.IsReady("rewardedVideo"))
         {
 
-            ShowAdPlacementContent ad = null;
-            ad = Monetization.GetPlacementContent("rewardedVideo") as ShowAdPlacementContent;
+            ShowAdPlacementContent ad = Monetization.GetPlacementContent("rewardedVideo") as ShowAdPlacementContent;
 
             if (ad != null)
             {
@@ -257,8 +256,7 @@ public class AllAdsIntegrations : MonoBehaviour
     void ShowUnityMonetizationAd(string placementId)
     {
 
-        ShowAdPlacementContent ad = null;
-        ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
+        ShowAdPlacementContent ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
 
         if (ad != null)
         {
